@@ -1,0 +1,6 @@
+namespace mDiag.Core.Models {
+    public interface ICollector {
+        string Name { get; }
+        ReportSection Collect();
+    }
+}
