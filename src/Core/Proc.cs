@@ -11,9 +11,10 @@ namespace mDiag.Core.Collectors {
                 StandardOutputEncoding = Encoding.UTF8
             };
             using (var p = Process.Start(psi)) {
-                string outp = p.StandardOutput.ReadToEnd();
+                var outp = p.StandardOutput.ReadToEndAsync();
+                p.StandardError.ReadToEndAsync();
                 if (!p.WaitForExit(timeoutMs)) { try { p.Kill(); } catch { } }
-                return outp;
+                return outp.Wait(timeoutMs) ? outp.Result : "";
             }
         }
 

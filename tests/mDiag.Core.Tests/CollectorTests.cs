@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using mDiag.Core.Collectors;
 using mDiag.Core.Models;
 using Xunit;
@@ -38,6 +39,15 @@ namespace mDiag.Core.Tests {
         public void HostWithoutDataGivesError(Type type, string error) {
             Host.Use(Host.EmptyHost());
             Assert.Equal(error, Collect(type).Error);
+        }
+
+        [Theory]
+        [InlineData("echo partial; exec sleep 20", "partial")]
+        [InlineData("head -c 200000 /dev/zero >&2; echo done", "done")]
+        public void ProcessThatHangsOrFillsStandardErrorDoesNotHangTheCaller(string script, string output) {
+            var run = Task.Run(() => Proc.Run("sh", "-c \"" + script + "\"", 1000));
+            Assert.True(run.Wait(10000));
+            Assert.Equal(output, run.Result.Trim());
         }
     }
 }
