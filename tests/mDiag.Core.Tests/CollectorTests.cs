@@ -44,10 +44,10 @@ namespace mDiag.Core.Tests {
         [Theory]
         [InlineData("echo partial; exec sleep 20", "partial")]
         [InlineData("head -c 200000 /dev/zero >&2; echo done", "done")]
-        public void ProcessThatHangsOrFillsStandardErrorDoesNotHangTheCaller(string script, string output) {
+        public async Task ProcessThatHangsOrFillsStandardErrorDoesNotHangTheCaller(string script, string output) {
             var run = Task.Run(() => Proc.Run("sh", "-c \"" + script + "\"", 1000));
-            Assert.True(run.Wait(10000));
-            Assert.Equal(output, run.Result.Trim());
+            Assert.Same(run, await Task.WhenAny(run, Task.Delay(10000)));
+            Assert.Equal(output, (await run).Trim());
         }
     }
 }
