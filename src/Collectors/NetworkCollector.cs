@@ -1,5 +1,6 @@
 using System.Management;
 using mDiag.Core.Models;
+using mDiag.Core.Net;
 
 namespace mDiag.Core.Collectors {
     public class NetworkCollector : ICollector {
@@ -7,11 +8,11 @@ namespace mDiag.Core.Collectors {
         public ReportSection Collect() {
             var s = new ReportSection("Síť");
             try {
-                string ip = mDiag.Core.Net.PublicIp.Query(4000);
+                string ip = PublicIp.Query(4000);
                 if (ip != null) {
-                    bool notPublic = mDiag.Core.Net.NetClassify.Classify(ip) != mDiag.Core.Net.NetClassify.Kind.Public;
+                    bool notPublic = NetClassify.Classify(ip) != NetClassify.Kind.Public;
                     s.Fields.Add(new Field("Veřejná IP", ip));
-                    s.Fields.Add(new Field("Typ veřejné IP", mDiag.Core.Net.NetClassify.Label(ip), notPublic));
+                    s.Fields.Add(new Field("Typ veřejné IP", NetClassify.Label(ip), notPublic));
                 } else {
                     s.Fields.Add(new Field("Veřejná IP", "nezjištěna (bez připojení?)"));
                 }
@@ -19,14 +20,14 @@ namespace mDiag.Core.Collectors {
             // Wi-Fi info via netsh
             try {
                 string netshOut = Proc.PowerShell("chcp 65001 > $null; netsh wlan show interfaces", 8000);
-                string ssid = mDiag.Core.Net.WifiParse.Ssid(netshOut);
+                string ssid = WifiParse.Ssid(netshOut);
                 if (ssid.Length > 0) {
                     s.Fields.Add(new Field("Wi-Fi SSID", ssid));
-                    AddIf(s, "Síla signálu", mDiag.Core.Net.WifiParse.Signal(netshOut));
-                    AddIf(s, "Typ rádia", mDiag.Core.Net.WifiParse.RadioType(netshOut));
-                    AddIf(s, "Kanál", mDiag.Core.Net.WifiParse.Channel(netshOut));
-                    AddIf(s, "Rychlost příjmu (Mb/s)", mDiag.Core.Net.WifiParse.ReceiveRate(netshOut));
-                    AddIf(s, "Rychlost přenosu (Mb/s)", mDiag.Core.Net.WifiParse.TransmitRate(netshOut));
+                    AddIf(s, "Síla signálu", WifiParse.Signal(netshOut));
+                    AddIf(s, "Typ rádia", WifiParse.RadioType(netshOut));
+                    AddIf(s, "Kanál", WifiParse.Channel(netshOut));
+                    AddIf(s, "Rychlost příjmu (Mb/s)", WifiParse.ReceiveRate(netshOut));
+                    AddIf(s, "Rychlost přenosu (Mb/s)", WifiParse.TransmitRate(netshOut));
                 }
             } catch { }
             var t = new Table("Aktivní síťové adaptéry");
