@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Management;
 using mDiag.Core.Models;
 
